@@ -1,0 +1,18 @@
+using Microsoft.AspNetCore.Mvc;
+
+namespace lansalio.Controllers
+{
+    [Route("api/[controller]")]
+    [ApiController]
+    public class gamesightController : ControllerBase
+    {
+        [HttpPost("event")]
+        public IActionResult evennetentio()
+        {
+            string json = System.IO.File.ReadAllText("data/gamesight/event.json");
+            return Ok(json);
+        }
+
+
+    }
+}
