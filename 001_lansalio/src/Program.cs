@@ -32,6 +32,7 @@ public class Program
         });
 
         builder.Services.AddSignalR();
+        builder.Services.AddControllers();
 
         // ── Database ──────────────────────────────────────────────────────
         var connectionString = builder.Configuration.GetConnectionString("DefaultConnection")!;
@@ -58,23 +59,26 @@ public class Program
         }
 
         // Accept any Content-Type on POST/PUT — the client sends text/plain for POST requests.
+        // Form posts (connect/token) keep theirs. Routing comes after, so endpoints see the rewritten type.
         app.Use(async (context, next) =>
         {
-            if (HttpMethods.IsPost(context.Request.Method) || HttpMethods.IsPut(context.Request.Method))
+            if ((HttpMethods.IsPost(context.Request.Method) || HttpMethods.IsPut(context.Request.Method)) && !context.Request.HasFormContentType)
                 context.Request.ContentType = "application/json";
             await next();
         });
+        app.UseRouting();
 
         app.UseDeveloperExceptionPage();
         app.UseCors("OpenCors");
         app.MapHub<SRHub>("/SRHub");
+        app.MapControllers();
 
         // ── Helper: resolve a query source key case-insensitively ────────
         static StringValues? GetQueryValue(IQueryCollection queries, string key)
         {
             var match = queries.FirstOrDefault(
                 q => string.Equals(q.Key, key, StringComparison.OrdinalIgnoreCase));
-            return string.IsNullOrEmpty(match.Key) ? null : match.Value;
+            return string.IsNullOrEmpty(match.Key) ? null : (StringValues?)match.Value;
         }
 
         // =====================================================================

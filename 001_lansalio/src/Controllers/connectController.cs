@@ -77,6 +77,9 @@ namespace lansalio.Controllers
                 else if (propertyName == "account_id") {
                     resultObject[propertyName] = request.account_id;
                 }
+                else if (propertyName == "access_token") {
+                    resultObject[propertyName] = session.Token;
+                }
                 else
                 {
                     resultObject[propertyName] = property.Value;
