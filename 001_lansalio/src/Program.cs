@@ -265,6 +265,11 @@ public class Program
                 db.PlatformDatas.Add(platformRow);
                 await db.SaveChangesAsync();
             }
+            else
+            {
+                platformRow.lastLoginTime = DateTime.UtcNow;
+                await db.SaveChangesAsync();
+            }
 
             var account = await db.Accounts.FirstOrDefaultAsync(a => a.account_platform_id == platformRow.Id);
 
@@ -587,6 +592,10 @@ public class Program
         // -- POST /v2/accounts/{id}/setting/{key}/set -- set player settings --
         app.MapPost("/v2/accounts/{accountId}/setting/{key}/set", async (long accountId, string key, HttpContext context, AppDbContext db) =>
         {
+            var tokenAccountId = context.RequestServices.GetRequiredService<JwtService>().VerifyToken(GetQueryValue(context.Request.Query, "token")?.FirstOrDefault() ?? "");
+            if (tokenAccountId == 0L || tokenAccountId != accountId)
+                return Results.BadRequest(new { errorCode = "InvalidToken" });
+
             var value      = await context.Request.ReadFromJsonAsync<string>();
 
             var setting = db.PlayerSettings.FirstOrDefault(s => s.accountId == accountId && s.Key == key);
@@ -599,12 +608,16 @@ public class Program
                 await db.SaveChangesAsync();
             }
 
-            return Results.Json(new { status = 200, uri = "/v2/accounts/{accountId}/settings/{key}/set" });
+            return Results.Json(new { status = 200, uri = $"/v2/accounts/{accountId}/settings/{key}/set" });
         });
 
         // -- POST /v2/accounts/{id}/setting/{key}/delete -- delete player settings --
         app.MapPost("/v2/accounts/{accountId}/setting/{key}/delete", async (long accountId, string key, HttpContext context, AppDbContext db) =>
         {
+            var tokenAccountId = context.RequestServices.GetRequiredService<JwtService>().VerifyToken(GetQueryValue(context.Request.Query, "token")?.FirstOrDefault() ?? "");
+            if (tokenAccountId == 0L || tokenAccountId != accountId)
+                return Results.BadRequest(new { errorCode = "InvalidToken" });
+
             var setting = db.PlayerSettings.FirstOrDefault(s => s.accountId == accountId && s.Key == key);
             if (setting is null)
                 return Results.BadRequest(new { errorCode = "InvalidSettingKey" });
@@ -614,7 +627,7 @@ public class Program
                 await db.SaveChangesAsync();
             }
 
-            return Results.Json(new { status = 200, uri = "/v2/accounts/{accountId}/settings/{key}/delete" });
+            return Results.Json(new { status = 200, uri = $"/v2/accounts/{accountId}/settings/{key}/delete" });
         });
 
         // -- POST /v2/stats/{accountId}/query -- player stats query --

@@ -43,23 +43,33 @@ public class EndpointTests(ServerFixture server)
     }
 
     [Fact]
-    public async Task Settings_SetChangesAndDeleteRemovesTheRow_UnknownKeyIsRefused()
+    public async Task Settings_SetChangesAndDeleteRemovesTheRow_UnknownKeyAndAnotherAccountsTokenAreRefused()
     {
         var account = await server.NewAccount();
+        var other = await server.NewAccount();
         server.Db(db =>
         {
             db.PlayerSettings.Add(new playersetting { accountId = account.Id, Key = "volume", Value = "1" });
             return db.SaveChanges();
         });
+        var url = $"/v2/accounts/{account.Id}/setting/volume";
 
-        await PostJson($"/v2/accounts/{account.Id}/setting/volume/set", "\"7\"");
+        foreach (var token in new[] { "", "?token=abc", "?token=" + other.Token })
+            foreach (var action in new[] { "set", "delete" })
+            {
+                var refused = await server.PostText($"{url}/{action}{token}", "\"9\"");
+                Assert.Equal("InvalidToken", (await ServerFixture.Json(refused)).GetProperty("errorCode").GetString());
+            }
+        Assert.Equal("1", server.Db(db => db.PlayerSettings.Single(s => s.accountId == account.Id).Value));
+
+        await PostJson($"{url}/set?token={account.Token}", "\"7\"");
         Assert.Equal("7", server.Db(db => db.PlayerSettings.Single(s => s.accountId == account.Id).Value));
-        await PostJson($"/v2/accounts/{account.Id}/setting/volume/delete");
+        await PostJson($"{url}/delete?token={account.Token}");
         Assert.False(server.Db(db => db.PlayerSettings.Any(s => s.accountId == account.Id)));
 
         foreach (var action in new[] { "set", "delete" })
         {
-            var response = await server.PostText($"/v2/accounts/{account.Id}/setting/volume/{action}", "\"7\"");
+            var response = await server.PostText($"{url}/{action}?token={account.Token}", "\"7\"");
             Assert.Equal(HttpStatusCode.BadRequest, response.StatusCode);
             Assert.Equal("InvalidSettingKey", (await ServerFixture.Json(response)).GetProperty("errorCode").GetString());
         }

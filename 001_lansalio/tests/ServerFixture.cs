@@ -1,6 +1,8 @@
 using System.Text;
 using System.Text.Json;
 using lansalio.Data;
+using Microsoft.AspNetCore.Hosting;
+using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Mvc.Testing;
 using Microsoft.Extensions.DependencyInjection;
 
@@ -8,11 +10,26 @@ using Microsoft.Extensions.DependencyInjection;
 
 namespace lansalio.Tests;
 
-// The real Program against the sr23 database that setup-db.sh prepares.
+// The real Program against the sr23 database that setup-db.sh prepares, its Steam:WebApi on the stand-in in stubs/.
 public class ServerFixture : WebApplicationFactory<Program>
 {
     private HttpClient? http;
     public HttpClient Http => http ??= CreateClient();
+
+    private readonly WebApplication steam = SteamWebApi.SteamStandIn.Build(["--urls", "http://127.0.0.1:0"]);
+
+    protected override void ConfigureWebHost(IWebHostBuilder builder)
+    {
+        steam.StartAsync().GetAwaiter().GetResult();
+        builder.UseSetting("Steam:WebApi", steam.Urls.First());
+    }
+
+    // The platform_auth that connect/token takes: a ticket the stand-in issued for this Steam id.
+    public async Task<string> PlatformAuth(string steamId)
+    {
+        var ticket = await (await new HttpClient().PostAsync($"{steam.Urls.First()}/tickets?steamid={steamId}", null)).Content.ReadAsStringAsync();
+        return JsonSerializer.Serialize(new { Ticket = ticket, AppId = "1" });
+    }
 
     public record Account(long Id, string Token, string RefreshToken, string PlatformId);
 

@@ -1,4 +1,5 @@
 using lansalio.data;
+using lansalio.VerificationModels;
 using Microsoft.AspNetCore.Mvc;
 using System.Security.Claims;
 using System.Text.Json;
@@ -40,7 +41,7 @@ namespace lansalio.Controllers
         }
 
         [HttpPost("token")]
-        public async Task<IActionResult> connecttoken([FromForm] LoginRequest request)
+        public async Task<IActionResult> connecttoken([FromForm] LoginRequest request, [FromServices] SteamAuth steamAuth)
         {
             if (request.dinfo != Environment.device_info) {
                 return StatusCode(462);
@@ -54,6 +55,14 @@ namespace lansalio.Controllers
         
             if (account == null) {
                 return BadRequest(System.IO.File.ReadAllText("data/errors/user_not_found.json"));
+            }
+
+            // platform_auth is the client's Steam ticket as JSON: { "Ticket": ..., "AppId": ... }.
+            PlatformAuth? auth = null;
+            try { auth = JsonSerializer.Deserialize<PlatformAuth>(request.platform_auth, new JsonSerializerOptions { PropertyNameCaseInsensitive = true }); }
+            catch (JsonException) { }
+            if (auth is null || !await steamAuth.VerifySteamTicket(auth.Ticket, auth.AppId, request.account_id)) {
+                return Unauthorized();
             }
             var session = LoginSession.createsession(account);
             string json = System.IO.File.ReadAllText("data/connect/token.json");

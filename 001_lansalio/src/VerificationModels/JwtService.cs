@@ -14,7 +14,7 @@ public class JwtService
     {
         var handler = new JwtSecurityTokenHandler();
         var key = new SymmetricSecurityKey(Encoding.UTF8.GetBytes("REPLACE_WITH_A_LONG_RANDOM_JWT_SIGNING_KEY"));
-        var token = handler.WriteToken(new JwtSecurityToken(signingCredentials: new SigningCredentials(key, SecurityAlgorithms.HmacSha256), claims:
+        var token = handler.WriteToken(new JwtSecurityToken(signingCredentials: new SigningCredentials(key, SecurityAlgorithms.HmacSha256), expires: DateTime.UtcNow.AddDays(1), claims:
         [
             new System.Security.Claims.Claim("sub", userId.ToString()),
             new System.Security.Claims.Claim("effect", "authenticate-user"),
@@ -37,7 +37,7 @@ public class JwtService
                 IssuerSigningKey = serverKey,
                 ValidateIssuer = false,
                 ValidateAudience = false,
-                ValidateLifetime = false
+                ValidateLifetime = true
             }, out var validatedToken);
 
             if (readToken.Claims.First(c => c.Type == "sub").Value is string userIdStr && long.TryParse(userIdStr, out var userId))

@@ -31,7 +31,8 @@ public class steamparams
     public bool publisherbanned { get; set; }
 }
 
-public class SteamAuth
+// Asks Steam's Web API (the Steam:WebApi setting) whether a ticket is good and belongs to the account's platform id.
+public class SteamAuth(IConfiguration configuration)
 {
     public async Task<bool> VerifySteamTicket(string ticket, string appid, long accountid)
     {
@@ -41,7 +42,7 @@ public class SteamAuth
         {
             using var client = new HttpClient();
             var response = await client.GetAsync(
-                $"https://partner.steam-api.com/ISteamUserAuth/AuthenticateUserTicket/v1/?key={steamWebApiKey}&appid={appid}&ticket={ticket}"
+                $"{configuration["Steam:WebApi"]}/ISteamUserAuth/AuthenticateUserTicket/v1/?key={steamWebApiKey}&appid={appid}&ticket={ticket}"
             );
 
             response.EnsureSuccessStatusCode();
@@ -55,7 +56,7 @@ public class SteamAuth
             if (steamparams?.result != "OK")
                 return false;
 
-            return true;
+            return (await LoginSession.checkifusernamevalid(accountid))?.platform_id == steamparams.steamid;
         }
         catch (Exception ex)
         {
