@@ -81,6 +81,13 @@ public class Program
             return string.IsNullOrEmpty(match.Key) ? null : (StringValues?)match.Value;
         }
 
+        // ── Helper: does the query's token belong to this account? ───────
+        static bool IsAccountsOwnToken(HttpContext context, long accountId)
+        {
+            var tokenAccountId = context.RequestServices.GetRequiredService<JwtService>().VerifyToken(GetQueryValue(context.Request.Query, "token")?.FirstOrDefault() ?? "");
+            return tokenAccountId != 0L && tokenAccountId == accountId;
+        }
+
         // =====================================================================
         // REST ENDPOINTS
         // =====================================================================
@@ -592,8 +599,7 @@ public class Program
         // -- POST /v2/accounts/{id}/setting/{key}/set -- set player settings --
         app.MapPost("/v2/accounts/{accountId}/setting/{key}/set", async (long accountId, string key, HttpContext context, AppDbContext db) =>
         {
-            var tokenAccountId = context.RequestServices.GetRequiredService<JwtService>().VerifyToken(GetQueryValue(context.Request.Query, "token")?.FirstOrDefault() ?? "");
-            if (tokenAccountId == 0L || tokenAccountId != accountId)
+            if (!IsAccountsOwnToken(context, accountId))
                 return Results.BadRequest(new { errorCode = "InvalidToken" });
 
             var value      = await context.Request.ReadFromJsonAsync<string>();
@@ -614,8 +620,7 @@ public class Program
         // -- POST /v2/accounts/{id}/setting/{key}/delete -- delete player settings --
         app.MapPost("/v2/accounts/{accountId}/setting/{key}/delete", async (long accountId, string key, HttpContext context, AppDbContext db) =>
         {
-            var tokenAccountId = context.RequestServices.GetRequiredService<JwtService>().VerifyToken(GetQueryValue(context.Request.Query, "token")?.FirstOrDefault() ?? "");
-            if (tokenAccountId == 0L || tokenAccountId != accountId)
+            if (!IsAccountsOwnToken(context, accountId))
                 return Results.BadRequest(new { errorCode = "InvalidToken" });
 
             var setting = db.PlayerSettings.FirstOrDefault(s => s.accountId == accountId && s.Key == key);
