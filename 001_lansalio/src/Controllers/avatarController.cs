@@ -32,7 +32,7 @@ namespace lansalio.Controllers
         }
 
                 [HttpGet("v1/defaultbaseavataritems")]
-        public IActionResult iofiowegjnioio()
+        public IActionResult defaultbaseavataritems()
         {
             string json = System.IO.File.ReadAllText("data/avatar/v1_defaultbaseavataritems.json");
             return Ok(json);

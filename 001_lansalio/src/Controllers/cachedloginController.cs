@@ -21,7 +21,7 @@ namespace lansalio.Controllers {
             }
         }
         [HttpPost("forplatformids")]
-        public async Task<IActionResult> efiojwo() {
+        public async Task<IActionResult> findcachedaccountsforplatformids() {
                     using (var db = new lansalio.data.DatabaseContext()) {
                     string json = System.IO.File.ReadAllText("data/cachedlogin/findcachedaccounts_steamplaytestindex_90.json");
                     return Ok(json);

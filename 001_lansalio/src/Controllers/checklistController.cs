@@ -7,7 +7,7 @@ namespace lansalio.Controllers
     public class checklistController : ControllerBase
     {
         [HttpGet("v1/current")]
-        public IActionResult ji0owefowjiefwefjoi() {
+        public IActionResult currentchecklist() {
             string json = System.IO.File.ReadAllText("data/badges/1707257433.json");
             return Ok(json);
         }

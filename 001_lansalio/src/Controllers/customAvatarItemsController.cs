@@ -17,7 +17,7 @@ namespace lansalio.Controllers {
         }
 
         [HttpGet("v1/isCreationAllowedForAccount")]
-        public IActionResult idefk() {
+        public IActionResult iscreationallowedforaccount() {
             string json = System.IO.File.ReadAllText("data/customAvatarItems/v1_isotw.json");
             return Ok(json);
         }

@@ -5,7 +5,7 @@ namespace lansalio.Controllers {
     [ApiController]
     public class dataController : ControllerBase {
         [HttpPost("event")]
-        public IActionResult eventttetetijeit() {
+        public IActionResult postevent() {
             string json = System.IO.File.ReadAllText("data/event.json");
             return Ok(json);
         }

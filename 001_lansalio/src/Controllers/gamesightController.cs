@@ -7,7 +7,7 @@ namespace lansalio.Controllers
     public class gamesightController : ControllerBase
     {
         [HttpPost("event")]
-        public IActionResult evennetentio()
+        public IActionResult postevent()
         {
             string json = System.IO.File.ReadAllText("data/gamesight/event.json");
             return Ok(json);
