@@ -419,9 +419,7 @@ public class Program
         // -- GET /v2/events --
         app.MapGet("/v2/events", (HttpContext context) =>
         {
-            var events = Array.Empty<object>();
-
-            return Results.Json(events);
+            return Results.Json(Array.Empty<object>());
         });
 
         // -- GET /v2/game/appversions -- version checker --
@@ -582,7 +580,7 @@ public class Program
                         {
                             softCurrency        = 0,
                             hardCurrency        = 0,
-                            diamondCurrencyCap  = 2147483647,
+                            diamondCurrencyCap  = int.MaxValue,
                             energyBalance       = 0,
                         },
                         dailyEnergyPack = new
@@ -663,7 +661,7 @@ public class Program
                         canLike         = true,
                         contentId       = "1",
                         contentKey      = "SR23_running_man_duel_free_for_all",
-                        creationDate    = new DateTimeOffset(new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).ToString("O"),
+                        creationDate    = DateTimeOffset.UnixEpoch.ToString("O"),
                         creatorId       = 90179980L,
                         description     = "",
                         detailsUri      = "",
@@ -806,7 +804,7 @@ public class Program
                         canLike                   = true,
                         contentId                 = "1",
                         contentKey                = "SR23_running_man_duel_free_for_all",
-                        creationDate              = new DateTimeOffset(new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).ToString("O"),
+                        creationDate              = DateTimeOffset.UnixEpoch.ToString("O"),
                         creatorId                 = 90179980L,
                         description               = "",
                         detailsUri                = "",

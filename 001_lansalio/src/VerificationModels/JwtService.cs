@@ -14,13 +14,11 @@ public class JwtService
     {
         var handler = new JwtSecurityTokenHandler();
         var key = new SymmetricSecurityKey(Encoding.UTF8.GetBytes("REPLACE_WITH_A_LONG_RANDOM_JWT_SIGNING_KEY"));
-        var token = handler.WriteToken(new JwtSecurityToken(signingCredentials: new SigningCredentials(key, SecurityAlgorithms.HmacSha256), expires: DateTime.UtcNow.AddDays(1), claims:
+        return handler.WriteToken(new JwtSecurityToken(signingCredentials: new SigningCredentials(key, SecurityAlgorithms.HmacSha256), expires: DateTime.UtcNow.AddDays(1), claims:
         [
             new System.Security.Claims.Claim("sub", userId.ToString()),
             new System.Security.Claims.Claim("effect", "authenticate-user"),
         ]));
-
-        return token;
     }
 
     public long VerifyToken(string token)
@@ -38,7 +36,7 @@ public class JwtService
                 ValidateIssuer = false,
                 ValidateAudience = false,
                 ValidateLifetime = true
-            }, out var validatedToken);
+            }, out _);
 
             if (readToken.Claims.First(c => c.Type == "sub").Value is string userIdStr && long.TryParse(userIdStr, out var userId))
             {
