@@ -12,4 +12,4 @@ mariadb-admin ping >/dev/null 2>&1 || service mariadb start
 mariadb -uroot -e "ALTER USER root@localhost IDENTIFIED VIA mysql_native_password USING PASSWORD('') OR unix_socket;
   CREATE DATABASE IF NOT EXISTS sr23;"
 dotnet tool restore
-dotnet ef database update --project 001_lansalio/src
+dotnet ef database update --project lansalio/src
